@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -39,5 +42,19 @@ static class Fresh
 		string data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Engine.dataPath = data;
 		return data;
+	}
+
+	// The game server stand-in on a free loopback port, with the game's calls sent to it through
+	// the proxy setting.
+	public static GameServer Server()
+	{
+		var probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		var server = new GameServer(port);
+		server.Start();
+		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
+		return server;
 	}
 }
