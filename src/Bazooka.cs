@@ -72,6 +72,8 @@ public class Bazooka : Gun {
 		}
 		
 		ChangeBulletCount (bulletCount - 1) ;
+		if (bulletCount <= 0)
+			StartCoroutine (ChangeDefault ()) ;
 	}
 
 

@@ -16,7 +16,7 @@ public class CameraControl : MonoBehaviour
 	{
 	}
 
-	void LayeeUpdate()
+	void LateUpdate()
 	{
 		transform.position = player.transform.position - offset;
 	}

@@ -157,6 +157,8 @@ public class Gun : MonoBehaviour
 		}
 
 		ChangeBulletCount(bulletCount - 1);
+		if(bulletCount <= 0)
+			StartCoroutine(this.ChangeDefault());
 	}
 
 	public IEnumerator ChangeDefault()
