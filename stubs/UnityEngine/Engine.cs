@@ -38,6 +38,12 @@ namespace UnityEngine
 			set { Application.persistentDataPath = value; }
 		}
 
+		// The objects of the level at the top of their hierarchy, active ones only.
+		public static List<GameObject> Roots()
+		{
+			return objects.FindAll(go => go.transform.parent == null && go.Live);
+		}
+
 		public static void AddLevel(string name, Action build)
 		{
 			levels.Add(new KeyValuePair<string, Action>(name, build));

@@ -131,7 +131,7 @@ namespace UnityEngine
 			{
 				angle += 360f;
 			}
-			return angle >= 359.9999f ? 0f : angle;
+			return angle >= 359.9999f ? 0f : angle + 0f;
 		}
 
 		public static Quaternion operator *(Quaternion a, Quaternion b) { return From(a.ToNumerics() * b.ToNumerics()); }
