@@ -79,7 +79,7 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
-		internal readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
 		public void SetBool(string name, bool value) { bools[name] = value; }
 
@@ -103,7 +103,6 @@ namespace UnityEngine
 
 	public class Texture : Object
 	{
-		internal byte[] data;
 	}
 
 	public class Texture2D : Texture

@@ -35,8 +35,6 @@ namespace UnityEngine
 
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 
-		public override string ToString() { return name; }
-
 		public static Object Instantiate(Object original) { return Engine.Instantiate(original); }
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
@@ -280,11 +278,7 @@ namespace UnityEngine
 			set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
-		}
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 

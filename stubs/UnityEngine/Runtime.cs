@@ -27,7 +27,6 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None,
 		Escape,
 		Space,
 	}
@@ -232,7 +231,7 @@ namespace UnityEngine
 
 		public Texture2D texture
 		{
-			get { return new Texture2D { name = Path.GetFileName(url.Split('?')[0]), data = bytes }; }
+			get { return new Texture2D { name = Path.GetFileName(url.Split('?')[0]) }; }
 		}
 
 		public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
