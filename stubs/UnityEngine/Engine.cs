@@ -280,6 +280,7 @@ namespace UnityEngine
 			}
 		}
 
+		// As in Unity, SendMessage and the contact messages reach a disabled script of an active object too.
 		internal static bool SendToAll(GameObject go, string message, object[] args)
 		{
 			bool received = false;
@@ -289,7 +290,7 @@ namespace UnityEngine
 			}
 			foreach(Component c in go.components.ToArray())
 			{
-				if(c is MonoBehaviour && c.Live)
+				if(c is MonoBehaviour && !c.IsGone)
 				{
 					received |= Send((MonoBehaviour)c, message, args);
 				}

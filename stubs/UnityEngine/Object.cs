@@ -155,7 +155,7 @@ namespace UnityEngine
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 
-		// Calls the method on every enabled script of this object, with the argument when given.
+		// Calls the method on every script of this object, disabled ones too, with the argument when given.
 		public void SendMessage(string methodName, object value = null)
 		{
 			if(!Engine.SendToAll(this, methodName, value == null ? new object[0] : new[] { value }))
