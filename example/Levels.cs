@@ -119,9 +119,12 @@ public static class Levels
 		enemyShot.AddComponent<Rigidbody>();
 		enemyShot.AddComponent<SphereCollider>().isTrigger = true;
 		enemyShot.AddComponent<AudioSource>();
+		enemyShot.AddComponent<Destroyer>().time = 3;
 
 		rifleShot = PlayerShot("Rifle Shot", 5);
+		rifleShot.AddComponent<Destroyer>().time = 3;
 		launcherShot = PlayerShot("Launcher Shot", 15);
+		launcherShot.AddComponent<Destroyer>().time = 3;
 		launcherShot.GetComponent<Shot>().boomScale = 4;
 		rocket = PlayerShot("Rocket", 30);
 		GameObject flame = Make("Flame", rocket);
@@ -178,6 +181,7 @@ public static class Levels
 		GameObject supplyText = Engine.Prefab("Label Supply Text");
 		supplyText.AddComponent<UILabel>();
 		supplyText.AddComponent<SupplyText>().moveSpeed = 1;
+		supplyText.AddComponent<Destroyer>().time = 1;
 		Engine.Register("Prefabs/Label Supply Text", supplyText);
 	}
 
@@ -189,7 +193,9 @@ public static class Levels
 		GameObject root = Make("UI Root");
 		root.AddComponent<UIRoot>().manualHeight = 720;
 		MainGUI gui = root.AddComponent<MainGUI>();
+		// MainGUI, the fuller of the two, runs the menu; MainMenu is kept for OnClickExit, the notice's close.
 		MainMenu menu = root.AddComponent<MainMenu>();
+		menu.enabled = false;
 		root.AddComponent<Config>().url = configUrl;
 
 		GameObject panelMain = Make("Panel Main", root);

@@ -33,7 +33,6 @@ public class JobTests
 		File.WriteAllBytes(image, new byte[] { 1, 2, 3 });
 		string config = Fresh.Config + "url=file://" + image + "\nlink=http://news.test/\n";
 		Game(config, data);
-		Assert.Null(Find("Panel Main"));
 		UITexture notice = Find("Sprite Notice").GetComponent<UITexture>();
 		Assert.True(notice.enabled);
 		Assert.Equal("notice.png", notice.mainTexture.name);
@@ -311,6 +310,9 @@ public class JobTests
 		Assert.StartsWith("00:00.", Text("Label time"));
 		Do("call UI Root OnClickStage");
 		Assert.Equal("Main", Application.loadedLevelName);
+		Do("wait 0.1");
+		Assert.NotNull(Find("Panel Stage"));
+		Assert.Null(Find("Panel Main"));
 		Stage(3);
 		Do("call UI Root GoMain");
 		Assert.Equal(0, Application.loadedLevel);
