@@ -19,7 +19,7 @@ public class MainGUI : MonoBehaviour
 	void Start()
 	{
 		Score.Init();
-		Show(state, true);
+		Show(state);
 
 		Config config = GetComponent<Config>();
 		StartCoroutine(config.Download(new Config.FinishDownload(FinishedDownload)));
@@ -64,7 +64,7 @@ public class MainGUI : MonoBehaviour
 
 			if (url == null || url.Length == 0)
 			{
-				Show(state);
+				Show(state, true);
 			}
 			else
 			{

@@ -308,6 +308,7 @@ public class JobTests
 		Assert.Equal("Game1", Application.loadedLevelName);
 		Do("wait 0.1");
 		Assert.StartsWith("00:00.", Text("Label time"));
+		File.Delete(Path.Combine(Engine.dataPath, "config.ini"));
 		Do("call UI Root OnClickStage");
 		Assert.Equal("Main", Application.loadedLevelName);
 		Do("wait 0.1");
