@@ -11,10 +11,10 @@ public class SpriteArrow : MonoBehaviour {
 
 	void OnEnable()
 	{
-		Start();
+		Play();
 	}
-	// Use this for initialization
-	void Start ()
+	// Starts the animation each time the component is enabled
+	void Play ()
 	{
 		if (fps > 0)
 		{
