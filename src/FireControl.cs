@@ -20,6 +20,7 @@ public class FireControl : MonoBehaviour
 	public void Reload()
 	{
 		isPlay = true;
+		playTime = 0;
 	}
 
 	public void OnPress(bool isDown)
@@ -28,6 +29,10 @@ public class FireControl : MonoBehaviour
 
 		if (isDown)
 		{
+			if (!isPlay)
+			{
+				Reload();
+			}
 			WeaponManager wm = GameObject.Find("GameManager").GetComponent<WeaponManager>();
 			wm.ChangeWeapon(index);
 		}

@@ -161,6 +161,8 @@ public class JobTests
 		Assert.True(Sprite("Sprite Reload 1").fillAmount < 1);
 		Do("wait 0.6", "release Button Fire 1");
 		Assert.Equal("8", Text("Label Count 1"));
+		Do("press Button Fire 1", "release Button Fire 1");
+		Assert.True(Find("Button Fire 1").GetComponent<FireControl>().bar.fillAmount < 1);
 
 		Do("press Button Fire 2", "release Button Fire 2", "wait 2.1");
 		Assert.Equal("4", Text("Label Count 2"));
