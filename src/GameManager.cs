@@ -37,10 +37,11 @@ public class GameManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Start runs again as a whole, which starts another supply loop next to any one still running.
+	/// Start runs again as a whole, after the running supply loop and banner timer are stopped.
 	/// </summary>
 	public void Restart()
 	{
+		StopAllCoroutines() ;
 		Start() ;
 	}
 

@@ -255,7 +255,9 @@ public class JobTests
 		GameManager manager = Find("GameManager").GetComponent<GameManager>();
 		GameObject[] supplies = manager.supplies;
 		manager.supplies = new[] { supplies[0] };
-		Do("wait 10");
+		Do("wait 5", "call GameManager Restart", "wait 5.1");
+		Assert.Null(Find("Supply Bullet(Clone)"));
+		Do("wait 5");
 		float height = Find("Supply Bullet(Clone)").transform.position.y;
 		Do("wait 0.5");
 		Assert.True(Find("Supply Bullet(Clone)").transform.position.y < height);

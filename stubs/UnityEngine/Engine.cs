@@ -405,6 +405,11 @@ namespace UnityEngine
 			return coroutine;
 		}
 
+		internal static void StopCoroutines(MonoBehaviour owner)
+		{
+			routines.RemoveAll(routine => routine.owner == owner);
+		}
+
 		// Runs the routine to its next yield: WaitForSeconds counts game time, anything else waits
 		// for the next frame.
 		static bool Step(Coroutine coroutine)

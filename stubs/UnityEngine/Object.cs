@@ -239,6 +239,8 @@ namespace UnityEngine
 		// or this object is destroyed.
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 
+		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
+
 		public static void print(object message) { Debug.Log(message); }
 	}
 
