@@ -59,7 +59,8 @@ public class Shot : MonoBehaviour
 			print("coll.radius = " + body.radius);
 		}
 
-		Destroy(gameObject);
+		// A blast is kept a moment, so its grown collider can reach what is near.
+		Destroy(gameObject, (0.0f < boomScale) ? 0.1f : 0.0f);
 	}
 
 	void OnDestroy()

@@ -214,6 +214,8 @@ public class JobTests
 		Vector3 barAt = bar.localPosition;
 		Do("wait 0.2");
 		Assert.NotEqual(barAt, bar.localPosition);
+		Do("press Button Fire 1", "release Button Fire 1", "wait 0.2", "hit Launcher Shot(Clone), Terrain", "hit Launcher Shot(Clone), Tank(Clone)");
+		Assert.Equal(10, Find("Tank(Clone)").GetComponent<Enemy>().hp);
 
 		Do("press Button Fire 2", "release Button Fire 2", "wait 0.2", "hit Rocket(Clone), Tank(Clone)");
 		Assert.NotNull(Find("Boom Effect(Clone)"));
