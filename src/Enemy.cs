@@ -61,6 +61,7 @@ public class Enemy : MonoBehaviour
 		if(shot == null)
 		{
 			print ("shot is null. " + gameObject.name);
+			return;
 		}
 
 		// attackRatio is a percent from 0 to 100; a miss calls Digress, which turns off the
@@ -224,6 +225,11 @@ public class Enemy : MonoBehaviour
 
 	public void Boom(Vector3 position)
 	{
+		if(this.state == State.Boom)
+		{
+			return;
+		}
+
 		// Vector3.zero means "no hit point"; a hit exactly at the origin also falls back to the
 		// enemy's own position.
 		if(position.Equals(Vector3.zero))

@@ -286,7 +286,9 @@ public class JobTests
 		Assert.Equal(0.8f, Sprite("Sprite Support").color.r, 3);
 		Do("wait 0.6");
 		Assert.NotNull(Find("Bomb Effect(Clone)"));
-		Do("wait 2.5");
+		Do("wait 0.8", "key space", "hit Rifle Shot(Clone), Air(Clone)", "key space", "hit Rifle Shot(Clone), Air(Clone)");
+		Assert.Equal("1", Text("Label Kill"));
+		Do("wait 1.7");
 		Assert.True(Find("Bomb Sound").GetComponent<AudioSource>().isPlaying);
 		Assert.Equal("3", Text("Label Kill"));
 		Assert.True(Sprite("Sprite Support Cooltime").fillAmount < 0.9f);
