@@ -19,7 +19,7 @@ public class Demage : MonoBehaviour
 
 	public void Show()
 	{
-		
+		playTime = 0;
 		state = State.Show;
 	}
 

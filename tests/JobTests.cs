@@ -240,6 +240,8 @@ public class JobTests
 		Assert.Equal(new Vector3(0, 1, 3), Find("Hit Effect(Clone)").transform.position);
 		Do("wait 0.1");
 		Assert.True(Sprite("Sprite Demage").alpha > 0);
+		Do("wait 0.7", "call Life Manager Demage 1", "wait 0.1");
+		Assert.InRange(Sprite("Sprite Demage").alpha, 0.01f, 0.3f);
 
 		Do("call Bombing Go", "wait 3.1", "call Life Manager Demage 30", "wait 0.6");
 		Assert.NotNull(Find("Sprite GaemOver"));
