@@ -21,9 +21,7 @@ public class Destroyer : MonoBehaviour
 	IEnumerator Destroy(float delay)
 	{
 		yield return new WaitForSeconds(delay);
-		// The object goes away after the coroutine wait plus another time seconds, e.g. SetTime(2)
-		// removes it after about 4 seconds.
-		Destroy(gameObject, time);
+		Destroy(gameObject);
 	}
 
 	// Use this for initialization

@@ -83,9 +83,8 @@ public class LifeManager : MonoBehaviour {
 		
 		GameManager gameManager = GameObject.Find ("GameManager").GetComponent<GameManager>();
 		
-		// Range(0, 100) gives 0 to 99, and the test uses <=, so a fullRate of 0 still shows an ad
-		// one time in a hundred and 99 or more always shows one.
-		if (Random.Range (0, 100) <= fullRate) 
+		// Range(0, 100) gives 0 to 99, so a fullRate of 0 never shows an ad and 100 always shows one.
+		if (Random.Range (0, 100) < fullRate) 
 		{
 			ShowFullAd () ;	
 		} 
