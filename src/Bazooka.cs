@@ -43,8 +43,7 @@ public class Bazooka : Gun {
 
 		GameObject inst = shotInstance ;
 		GameObject cam = GameObject.Find("_Main Camera") ;
-		Vector3 vec = new Vector3(0, 0, 1) ;
-		vec = cam.transform.forward ;
+		Vector3 vec = cam.transform.forward ;
 		StartCoroutine (Force(inst, vec * force, delay));
 		// The round is detached so it flies freely instead of moving with the muzzle, and it is
 		// removed 4 seconds later.

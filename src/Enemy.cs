@@ -86,7 +86,7 @@ public class Enemy : MonoBehaviour
 		{
 			if(this.effectType == EffectType.Once)
 			{
-				var obj = (GameObject)Instantiate(
+				Instantiate(
 					this.fireEffect,
 					this.fireEffectPosition.position,
 					Quaternion.identity
@@ -197,7 +197,7 @@ public class Enemy : MonoBehaviour
 		}
 
 		hpBar.ChangeRatio(
-			(float)hp / (float)fullHp
+			(float)hp / fullHp
 		);
 	}
 

@@ -39,9 +39,7 @@ public class ExitAd : MonoBehaviour
 		{
 			UITexture uiTexture = gameObject.GetComponent<UITexture>();
 			uiTexture.mainTexture = www.texture;
-			UITexture t;
-			t = GetComponent<UITexture>();
-			t.enabled = true;
+			uiTexture.enabled = true;
 
 			// 파일 저장
 			string localPath = NGFileManager.LocalPath(url);

@@ -30,7 +30,7 @@ public class Factory : MonoBehaviour {
 			Debug.Log ("CreateWithIndex : index = " + index + " name = " + name);
 		}
 		// An empty entry is only logged; the Instantiate call here would then still fail.
-		GameObject g = ((GameObject)Instantiate(data.enermy));
+		GameObject g = (GameObject)Instantiate(data.enermy);
 		WPControler wpCon = g.GetComponent<WPControler>();
 		wpCon.wp = transform ;
 		

@@ -131,11 +131,10 @@ public class Gun : MonoBehaviour
 
 		// default camera targeting
 		GameObject cam = GameObject.Find("_Main Camera");
-		Vector3 shotVec = new Vector3(0.0f, 0.0f, 1.0f);
 
 		// The shot is pushed along the camera's forward, not the muzzle's; the muzzle sets only
 		// position and rotation.
-		shotVec = cam.transform.forward;
+		Vector3 shotVec = cam.transform.forward;
 		
 		GameObject shotObj = (GameObject)Instantiate(shot);
 		shotObj.transform.position = muzzle.position;

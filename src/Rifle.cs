@@ -31,9 +31,7 @@ public class Rifle : Gun
 		}
 
 		GameObject cam = GameObject.Find("_Main Camera");
-		Vector3 shotVec = new Vector3(0.0f, 0.0f, 1.0f);
-
-		shotVec = cam.transform.forward;
+		Vector3 shotVec = cam.transform.forward;
 
 		// Fires from muzzle and muzzle2 in turn, and spins the matching side barrel 30 degrees per
 		// shot.

@@ -40,7 +40,7 @@ public class Shot : MonoBehaviour
 			}
 			else
 			{
-				GameObject obj = (GameObject)Instantiate(
+				Instantiate(
 					objectEffect,
 					transform.position,
 					Quaternion.identity

@@ -115,10 +115,8 @@ public class SmoothFollow : MonoBehaviour {
 		if (!target)
 			return;
 
-		float pdx = target.eulerAngles.y + rotationY ;
-		float pdy = target.position.y + height ;
-		float wantedRotationAngle = transform.eulerAngles.y ;
-		float wantedRotationAngle2 = transform.position.y ;
+		float wantedRotationAngle = target.eulerAngles.y + rotationY ;
+		float wantedHeight = target.position.y + height ;
 		
 		if( wantedDistance != distance )
 		{
@@ -132,9 +130,6 @@ public class SmoothFollow : MonoBehaviour {
 			}
 		}
 
-		wantedRotationAngle = pdx ;
-		wantedRotationAngle2 = pdy ;
-
 		// Convert the angle into a rotation
 		Quaternion currentRotation = Quaternion.Euler (angle, wantedRotationAngle, 0);
 	
@@ -144,7 +139,7 @@ public class SmoothFollow : MonoBehaviour {
 
 		// Always look at the target
 		Vector3 vv = target.transform.position ;
-		vv.y = wantedRotationAngle2 + targetHeight ;
+		vv.y = wantedHeight + targetHeight ;
 
 		// Backs off along the rotated forward axis; at pitch 45 and distance 15 the camera ends up
 		// about 10.6 above and 10.6 behind the target.
