@@ -31,8 +31,8 @@ public class Bombing : MonoBehaviour
 
 		foreach(GameObject f in f14s)
 		{
-			var animation = f.GetComponent<Animator>();
-			animation.SetBool("fly", true);
+			var animator = f.GetComponent<Animator>();
+			animator.SetBool("fly", true);
 		}
 
 		this.ChangeButtonColor(new Color(0.8f, 0.8f, 0.8f));
@@ -83,8 +83,8 @@ public class Bombing : MonoBehaviour
 
 		foreach(GameObject f in f14s)
 		{
-			var animation = f.GetComponent<Animator>();
-			animation.SetBool("fly", false);
+			var animator = f.GetComponent<Animator>();
+			animator.SetBool("fly", false);
 		}
 
 		this.ChangeCoolTimeAmount(0.0f);

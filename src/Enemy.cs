@@ -66,15 +66,15 @@ public class Enemy : MonoBehaviour
 
 		// attackRatio is a percent from 0 to 100; a miss calls Digress, which turns off the
 		// rocket's collider.
-		bool ratio = (Random.Range(0, 100) < this.attackRatio);
+		bool hit = (Random.Range(0, 100) < this.attackRatio);
 
 		var rocket = (GameObject)Instantiate(this.shot);
 		rocket.transform.position = this.fireEffectPosition.position;
 
-		if(!ratio)
+		if(!hit)
 		{
-			var ee = rocket.GetComponent<ShotEnemy>();
-			ee.Digress();
+			var shotEnemy = rocket.GetComponent<ShotEnemy>();
+			shotEnemy.Digress();
 		}
 
 		var target = GameObject.Find("Life Manager");
@@ -239,16 +239,16 @@ public class Enemy : MonoBehaviour
 
 		SetState(State.Boom);
 
-		var ridigdBodies = GetComponentsInChildren<Rigidbody>();
-		foreach(var r in ridigdBodies)
+		var rigidbodies = GetComponentsInChildren<Rigidbody>();
+		foreach(var r in rigidbodies)
 		{
 			// Parts become physical debris: child colliders turn solid and the root collider
 			// becomes a trigger.
 			r.isKinematic = false;
 		}
 
-		var childen = GetComponentsInChildren<Collider>();
-		foreach(var c in childen)
+		var colliders = GetComponentsInChildren<Collider>();
+		foreach(var c in colliders)
 		{
 			c.isTrigger = false;
 		}

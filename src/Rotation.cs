@@ -15,7 +15,7 @@ public class Rotation : MonoBehaviour
 
     void Start(){
 	}
-    Vector2 lastPositon;
+    Vector2 lastPosition;
     float wantedAngleX,wantedAngleY;
     void OnGUI(){
     }
@@ -38,14 +38,14 @@ public class Rotation : MonoBehaviour
 			bStart = true;
 			for(int i=0; i< Input.touchCount; i++){
 				if( Input.GetTouch(i).phase == TouchPhase.Moved){
-					Vector2 vv = Input.GetTouch(i).deltaPosition;
-					dx = speed * Time.deltaTime * vv.x / Screen.width;
-					dy = speed * Time.deltaTime * -vv.y / Screen.height;
+					Vector2 delta = Input.GetTouch(i).deltaPosition;
+					dx = speed * Time.deltaTime * delta.x / Screen.width;
+					dy = speed * Time.deltaTime * -delta.y / Screen.height;
 
 					// A drag across the full screen width adds rotAngle degrees of wanted turn;
 					// the turn is then spent over several frames.
-					wantedAngleX += angle * vv.x / Screen.width;
-					wantedAngleY -= angle * vv.y / Screen.height;
+					wantedAngleX += angle * delta.x / Screen.width;
+					wantedAngleY -= angle * delta.y / Screen.height;
 				}
 			}
 		}

@@ -10,7 +10,7 @@ public class Shot : MonoBehaviour
 
 	public float boomScale = 0.0f;
 
-	string de = string.Empty;
+	string hitName = string.Empty;
 
 	public void ShowEffect()
 	{
@@ -25,7 +25,7 @@ public class Shot : MonoBehaviour
 	/// </summary>
 	public void OnCollisionEnter(Collision other)
 	{
-		de = other.collider.name;
+		hitName = other.collider.name;
 
 		if(other.collider.tag == "terrain")
 		{

@@ -138,12 +138,12 @@ public class SmoothFollow : MonoBehaviour {
 		transform.position = target.position ;
 
 		// Always look at the target
-		Vector3 vv = target.transform.position ;
-		vv.y = wantedHeight + targetHeight ;
+		Vector3 lookPoint = target.transform.position ;
+		lookPoint.y = wantedHeight + targetHeight ;
 
 		// Backs off along the rotated forward axis; at pitch 45 and distance 15 the camera ends up
 		// about 10.6 above and 10.6 behind the target.
 		transform.position -= (currentRotation * Vector3.forward * distance );
-		transform.LookAt (vv); 
+		transform.LookAt (lookPoint); 
 	}
 }

@@ -19,11 +19,11 @@ public class Timer : MonoBehaviour
 		ChangeTime((int)(gameTime * 100));
 	}
 
-	public void ChangeTime(int miliSecond)
+	public void ChangeTime(int milliSecond)
 	{
-		int Min = miliSecond / 100 / 60;
-		int Sec = (miliSecond / 100) % 60;
-		int MSec = miliSecond % 100;
+		int Min = milliSecond / 100 / 60;
+		int Sec = (milliSecond / 100) % 60;
+		int MSec = milliSecond % 100;
 
 		UILabel label = GetComponent<UILabel>();
 		if (label == null)
