@@ -13,7 +13,7 @@ public class LifeManager : MonoBehaviour {
 	/// Life is static, so it carries over between scenes until Start resets it to maxLife.
 	/// </summary>
 	static int maxLife = 25 ;
-	static int life = 25 ;
+	static int life = maxLife ;
 
 
 	public void EmptyLife()

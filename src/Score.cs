@@ -14,8 +14,8 @@ public class Score : MonoBehaviour {
 			return ;
 
 		init = true ;
-		bestScore = new int[3] ;
-		for( int i=0; i<3; ++i )
+		bestScore = new int[Game.TotalStage] ;
+		for( int i=0; i<Game.TotalStage; ++i )
 		{
 			// A key that has not been set reads as 0.
 			bestScore[i] = PlayerPrefs.GetInt ("stage" + (i + 1)) ;
@@ -32,7 +32,7 @@ public class Score : MonoBehaviour {
 	/// </summary>
 	public static int GetBestScore( int stage )
 	{
-		if( stage < 1 || 3 < stage )
+		if( stage < 1 || Game.TotalStage < stage )
 		{
 			Debug.Log ("GetBestScore : Not valid value. stage = " + stage) ;
 			return 0 ;
@@ -42,7 +42,7 @@ public class Score : MonoBehaviour {
 
 	public static void SetBestScore( int stage, int score )
 	{
-		if( stage < 1 || 3 < stage )
+		if( stage < 1 || Game.TotalStage < stage )
 			return ;
 		// An equal score is still stored and sent again.
 		if( score < bestScore[stage-1] )
@@ -74,7 +74,7 @@ public class Score : MonoBehaviour {
 			// number.
 			int stage = int.Parse(key.Substring (5)) ;
 			int score = int.Parse (value) ;
-			if( 0< stage && stage <= 3 )
+			if( 0< stage && stage <= Game.TotalStage )
 			{
 				// A server value can raise the best score but never drop it below the saved one.
 				score = Mathf.Max (score, PlayerPrefs.GetInt (key)) ;
